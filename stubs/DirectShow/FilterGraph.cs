@@ -162,14 +162,21 @@ namespace DirectShowLib
                 events.Enqueue(code);
             }
             IntPtr hwnd = notifyWindow;
-            Control window = hwnd == IntPtr.Zero ? null : Control.FromHandle(hwnd);
-            if (window == null || window.IsDisposed) { return; }
+            Control window = Control.FromHandle(hwnd);
+            if (window == null) { return; }
             int msg = notifyMessage;
             MethodInfo wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic);
-            window.BeginInvoke((MethodInvoker)delegate
+            try
             {
-                wndProc.Invoke(window, new object[] { Message.Create(hwnd, msg, IntPtr.Zero, IntPtr.Zero) });
-            });
+                window.BeginInvoke((MethodInvoker)delegate
+                {
+                    wndProc.Invoke(window, new object[] { Message.Create(hwnd, msg, IntPtr.Zero, IntPtr.Zero) });
+                });
+            }
+            catch (InvalidOperationException)
+            {
+                // The window has no handle any more.
+            }
         }
     }
 

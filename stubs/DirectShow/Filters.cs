@@ -177,12 +177,18 @@ namespace DirectShowLib
                 paintPending = true;
             }
             Control window = Control.FromHandle(clippingWindow);
-            if (window == null || window.IsDisposed || !window.IsHandleCreated) { return; }
-            window.BeginInvoke((MethodInvoker)delegate
+            try
             {
-                lock (this) { paintPending = false; }
-                Paint(window);
-            });
+                window.BeginInvoke((MethodInvoker)delegate
+                {
+                    lock (this) { paintPending = false; }
+                    Paint(window);
+                });
+            }
+            catch (Exception)
+            {
+                // The window is gone: nothing to draw into.
+            }
         }
 
         private void Paint(Control window)
