@@ -6,7 +6,7 @@ using Xunit;
 
 namespace LUCY_Viewer.Tests
 {
-  public class StartTests
+  public class StartTests : UiTest
   {
     [Fact]
     public void StartShowsTheCameraInFitMode()

@@ -1,4 +1,8 @@
 using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Configuration;
+using System.IO;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -9,6 +13,20 @@ using Xunit;
 
 namespace LUCY_Viewer.Tests
 {
+  /// <summary>
+  /// After each test: its windows closed, so that the camera is free, and the default camera attached.
+  /// </summary>
+  public abstract class UiTest : IDisposable
+  {
+    public void Dispose()
+    {
+      Form[] forms = new Form[Application.OpenForms.Count];
+      ((System.Collections.ICollection)Application.OpenForms).CopyTo(forms, 0);
+      foreach (Form f in forms) { f.Close(); }
+      Ui.Devices(null);
+    }
+  }
+
   /// <summary>
   /// Runs the viewer's forms on the test thread: message pumping and access to their parts.
   /// </summary>
@@ -31,14 +49,58 @@ namespace LUCY_Viewer.Tests
       Until(() => false, ms);
     }
 
-    /// <summary>A new main window, started from the default settings, showing the camera's frames.</summary>
-    public static MainForm Start(bool resetSettings = true)
+    /// <summary>The settings' default values, which Mono's Settings.Reset() does not bring back.</summary>
+    public static void DefaultSettings()
     {
-      if (resetSettings) { Settings.Default.Reset(); }
+      foreach (SettingsProperty p in Settings.Default.Properties)
+      {
+        Settings.Default[p.Name] = TypeDescriptor.GetConverter(p.PropertyType).ConvertFromInvariantString((string)p.DefaultValue);
+      }
+    }
+
+    /// <summary>A new main window, started from the default settings, showing the camera's frames.</summary>
+    public static MainForm Start(bool defaultSettings = true)
+    {
+      if (defaultSettings) { DefaultSettings(); }
       MainForm f = new MainForm();
       f.Show();
       Assert.True(Until(() => f.cam != null && f.cam.getAvgFramerate() > 0, 5000), "no frames");
       return f;
+    }
+
+    /// <summary>
+    /// Runs the action and answers each dialog that it opens, by default with Cancel. Returns
+    /// the dialogs' texts: a message box's message, else the title.
+    /// </summary>
+    public static List<string> Dialogs(Action action, Action<Form> answer = null)
+    {
+      List<string> seen = new List<string>();
+      System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+      timer.Interval = 100;
+      timer.Tick += delegate
+      {
+        Form[] forms = new Form[Application.OpenForms.Count];
+        ((System.Collections.ICollection)Application.OpenForms).CopyTo(forms, 0);
+        foreach (Form d in forms)
+        {
+          if (!d.Modal || !d.Visible || d.DialogResult != DialogResult.None) { continue; }
+          FieldInfo message = d.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+          seen.Add(message != null ? (string)message.GetValue(d) : d.Text);
+          if (answer != null) { answer(d); } else { d.DialogResult = DialogResult.Cancel; }
+        }
+      };
+      timer.Start();
+      try { action(); }
+      finally { timer.Dispose(); }
+      return seen;
+    }
+
+    /// <summary>Sets the stand-in's device list; null attaches its default camera.</summary>
+    public static void Devices(params string[] lines)
+    {
+      string file = Path.Combine(Path.GetTempPath(), "lucy-tests-devices.txt");
+      if (lines != null) { File.WriteAllLines(file, lines); }
+      Environment.SetEnvironmentVariable("DIRECTSHOW_DEVICES", lines == null ? null : file);
     }
 
     public static T Get<T>(object o, string name)
