@@ -56,7 +56,7 @@ namespace LUCY_Viewer {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The camera was removed. The viewer searches for a camera again..
+        ///   Looks up a localized string similar to The camera was removed..
         /// </summary>
         internal static string CameraRemovedException {
             get {

@@ -1014,6 +1014,7 @@ namespace LUCY_Viewer
         if (cam.FocusSupported || cam.FocusRelativeSupported)
         {
           cam.setFocus_Auto(true);
+          ToolBarAutoFocus.Pushed = menuItemFocusAutofocus.Checked = cam.getFocus_Auto();
         }
       }
     }

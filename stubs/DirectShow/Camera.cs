@@ -259,6 +259,7 @@ namespace DirectShowLib
             {
                 switch (dwPropID)
                 {
+                    case PropertyKey: value = state.LastKey; break;
                     case PropertyLanguage: value = state.Language; break;
                     case PropertyFirmware: value = FirmwareVersion; break;
                     default: return E_PROP_ID_UNSUPPORTED;

@@ -63,7 +63,7 @@ namespace LUCY_Viewer.Tests
     {
       if (defaultSettings) { DefaultSettings(); }
       MainForm f = new MainForm();
-      f.Show();
+      Assert.Empty(Dialogs(f.Show));
       Assert.True(Until(() => f.cam != null && f.cam.getAvgFramerate() > 0, 5000), "no frames");
       return f;
     }
