@@ -19,6 +19,13 @@ namespace DirectShowLib
         public int Zoom = Camera.ZoomMin, Focus = 128, ZoomSpeed, FocusSpeed;
         public bool AutoFocus;
         public int Language, LastKey, Stored;
+
+        /// <summary>Moves zoom and focus by these steps, within their ranges.</summary>
+        public void Move(int zoomStep, int focusStep)
+        {
+            Zoom = Math.Max(Camera.ZoomMin, Math.Min(Camera.ZoomMax, Zoom + zoomStep));
+            Focus = Math.Max(0, Math.Min(Camera.FocusMax, Focus + focusStep));
+        }
     }
 
     public class Camera : Filter, IAMCameraControl, IKsPropertySet, ISpecifyPropertyPages
@@ -139,8 +146,7 @@ namespace DirectShowLib
             string[] lines;
             lock (state)
             {
-                state.Zoom = Math.Max(ZoomMin, Math.Min(ZoomMax, state.Zoom + state.ZoomSpeed));
-                state.Focus = Math.Max(0, Math.Min(FocusMax, state.Focus + state.FocusSpeed));
+                state.Move(state.ZoomSpeed, state.FocusSpeed);
                 if (state.AutoFocus && state.Focus != FocusMax / 2) { state.Focus += Math.Sign(FocusMax / 2 - state.Focus); }
                 lines = new string[] {
                     "Zoom " + state.Zoom + "   Focus " + state.Focus + (state.AutoFocus ? "   AF" : ""),
@@ -199,11 +205,13 @@ namespace DirectShowLib
                         state.AutoFocus = (Flags & CameraControlFlags.Auto) != 0;
                         if (!state.AutoFocus) { state.Focus = lValue; }
                         return 0;
-                    case ZoomRelative: state.ZoomSpeed = lValue; return 0;
+                    // A relative move takes its first step at once, and goes on each frame until set to 0.
+                    case ZoomRelative: state.ZoomSpeed = lValue; state.Move(lValue, 0); return 0;
                     case FocusRelative:
                         // A manual focus step ends autofocus.
                         if (lValue != 0) { state.AutoFocus = false; }
                         state.FocusSpeed = lValue;
+                        state.Move(0, lValue);
                         return 0;
                 }
             }

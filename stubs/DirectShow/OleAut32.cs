@@ -24,7 +24,12 @@ namespace DirectShowLib
                     Marshal.Copy(lpPageClsID + 16 * i, clsid, 0, 16);
                     pages.Items.Add(camera != null ? camera.DescribePage(new Guid(clsid)) : new Guid(clsid).ToString());
                 }
+                Button ok = new Button();
+                ok.Text = "OK";
+                ok.Dock = DockStyle.Bottom;
+                ok.DialogResult = DialogResult.OK;
                 frame.Controls.Add(pages);
+                frame.Controls.Add(ok);
                 frame.ShowDialog(Control.FromHandle(hwndOwner));
             }
             return 0;
