@@ -398,6 +398,8 @@ namespace LUCY_Viewer
                 // buttonPrint has DialogResult.OK, so the form closes after this click unless
                 // FormClosing cancels it.
                 dontclose = false;
+                // The preview control leaves its own print controller on the document.
+                printDocument.PrintController = new StandardPrintController();
                 printDocument.Print();
             }
             else

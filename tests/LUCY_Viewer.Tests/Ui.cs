@@ -83,10 +83,19 @@ namespace LUCY_Viewer.Tests
         ((System.Collections.ICollection)Application.OpenForms).CopyTo(forms, 0);
         foreach (Form d in forms)
         {
-          if (!d.Modal || !d.Visible || d.DialogResult != DialogResult.None) { continue; }
+          if (!d.Modal || !d.Visible) { continue; }
           FieldInfo message = d.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
           seen.Add(message != null ? (string)message.GetValue(d) : d.Text);
-          if (answer != null) { answer(d); } else { d.DialogResult = DialogResult.Cancel; }
+          try
+          {
+            if (answer == null) { throw new OperationCanceledException(); }
+            answer(d);
+          }
+          catch (Exception e)
+          {
+            if (answer != null) { seen.Add(e.ToString()); }
+            d.DialogResult = DialogResult.Cancel;
+          }
         }
       };
       timer.Start();
