@@ -12,27 +12,6 @@ namespace LUCY_Viewer.Tests
 {
   public class SnapshotPrintTests : UiTest
   {
-    static T Find<T>(Control parent, Predicate<T> match) where T : Control
-    {
-      foreach (Control c in parent.Controls)
-      {
-        T found = (c is T && match((T)c)) ? (T)c : Find(c, match);
-        if (found != null) { return found; }
-      }
-      return null;
-    }
-
-    /// <summary>Answers the save dialog with this file and file type.</summary>
-    static Action<Form> SaveAs(string file, int type)
-    {
-      return d =>
-      {
-        Find<ComboBox>(d, c => c.Text.Contains("(*.")).SelectedIndex = type;
-        Find<ComboBox>(d, c => c.Text.StartsWith("LUCY_")).Text = file;
-        Find<Button>(d, b => b.Text.Contains("Save")).PerformClick();
-      };
-    }
-
     static bool White(Color c)
     {
       return c.R > 200 && c.G > 200 && c.B > 200;
@@ -47,8 +26,8 @@ namespace LUCY_Viewer.Tests
       Directory.CreateDirectory(dir);
       int count = Settings.Default.SaveImageCount;
 
-      Ui.Dialogs(() => Ui.Click(f, "menuItemSaveImage_Click"), SaveAs(Path.Combine(dir, "a.jpg"), 0));
-      Ui.Dialogs(() => Ui.Click(f, "menuItemSaveImage_Click"), SaveAs(Path.Combine(dir, "b.bmp"), 1));
+      Ui.Dialogs(() => Ui.Click(f, "menuItemSaveImage_Click"), Ui.SaveAs(Path.Combine(dir, "a.jpg"), 0));
+      Ui.Dialogs(() => Ui.Click(f, "menuItemSaveImage_Click"), Ui.SaveAs(Path.Combine(dir, "b.bmp"), 1));
       Assert.Equal(count + 2, Settings.Default.SaveImageCount);
       foreach (string file in new string[] { "a.jpg", "b.bmp" })
       {

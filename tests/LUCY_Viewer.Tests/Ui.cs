@@ -104,6 +104,27 @@ namespace LUCY_Viewer.Tests
       return seen;
     }
 
+    public static T Find<T>(Control parent, Predicate<T> match) where T : Control
+    {
+      foreach (Control c in parent.Controls)
+      {
+        T found = (c is T && match((T)c)) ? (T)c : Find(c, match);
+        if (found != null) { return found; }
+      }
+      return null;
+    }
+
+    /// <summary>Answers the save dialog with this file and file type.</summary>
+    public static Action<Form> SaveAs(string file, int type)
+    {
+      return d =>
+      {
+        Find<ComboBox>(d, c => c.Text.Contains("(*.")).SelectedIndex = type;
+        Find<ComboBox>(d, c => c.Text.StartsWith("LUCY_")).Text = file;
+        Find<Button>(d, b => b.Text.Contains("Save")).PerformClick();
+      };
+    }
+
     /// <summary>Sets the stand-in's device list; null attaches its default camera.</summary>
     public static void Devices(params string[] lines)
     {
