@@ -610,7 +610,7 @@ namespace LUCY_Viewer
       // camera above.
       if (strg_pressed_==true && shift_pressed_==true && e.KeyCode == Keys.M)
       {
-        mJPEGDecToolStripMenuItem.Visible=!mJPEGDecToolStripMenuItem.Visible;
+        mJPEGDecToolStripMenuItem.Available=!mJPEGDecToolStripMenuItem.Available;
       }
     }
     #endregion

@@ -106,6 +106,7 @@ namespace DirectShowLib
         private Bitmap last;
         private bool paintPending;
         private readonly Queue<DateTime> frameTimes = new Queue<DateTime>();
+        private DateTime last;
 
         internal override bool Accepts(Guid subType)
         {
@@ -141,7 +142,7 @@ namespace DirectShowLib
             {
                 Forget();
                 piAvgFrameRate = frameTimes.Count < 2 ? 0 :
-                    (int)((frameTimes.Count - 1) * 100 / (DateTime.UtcNow - frameTimes.Peek()).TotalSeconds);
+                    (int)((frameTimes.Count - 1) * 100 / (last - frameTimes.Peek()).TotalSeconds);
             }
             return 0;
         }
@@ -166,7 +167,8 @@ namespace DirectShowLib
             bm.UnlockBits(bd);
             lock (frameTimes)
             {
-                frameTimes.Enqueue(DateTime.UtcNow);
+                last = DateTime.UtcNow;
+                frameTimes.Enqueue(last);
                 Forget();
             }
             lock (this)
