@@ -106,7 +106,7 @@ namespace DirectShowLib
         private Bitmap last;
         private bool paintPending;
         private readonly Queue<DateTime> frameTimes = new Queue<DateTime>();
-        private DateTime last;
+        private DateTime lastFrame;
 
         internal override bool Accepts(Guid subType)
         {
@@ -142,7 +142,7 @@ namespace DirectShowLib
             {
                 Forget();
                 piAvgFrameRate = frameTimes.Count < 2 ? 0 :
-                    (int)((frameTimes.Count - 1) * 100 / (last - frameTimes.Peek()).TotalSeconds);
+                    (int)((frameTimes.Count - 1) * 100 / (lastFrame - frameTimes.Peek()).TotalSeconds);
             }
             return 0;
         }
@@ -167,8 +167,8 @@ namespace DirectShowLib
             bm.UnlockBits(bd);
             lock (frameTimes)
             {
-                last = DateTime.UtcNow;
-                frameTimes.Enqueue(last);
+                lastFrame = DateTime.UtcNow;
+                frameTimes.Enqueue(lastFrame);
                 Forget();
             }
             lock (this)
