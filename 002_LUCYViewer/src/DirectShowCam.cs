@@ -92,6 +92,7 @@ namespace DirectShowCamera
     /// Builds the graph for the camera in the asked format, else in the camera's first one.
     /// </summary>
     /// <param name="pref">The preferred MJPEG decoder; set to Normal where it is not installed.</param>
+    /// <param name="mode">BGR24: the grabber takes DirectShow's RGB24, whose bytes run blue, green, red.</param>
     public DirectShowCam(DsDevice dev, Control owner, PictureBox image, int width, int height, long avgTimePerFrame,
                          ref PreferredMJPEGDec pref, ColorSpaceConvMode mode, Language language)
     {

@@ -10,7 +10,7 @@ namespace DirectShowLib
 {
     public class DsDevice
     {
-        public const string DefaultCamera = @"\\?\usb#vid_1a5b&pid_0001&mi_00#6&1a5b0001&0&0000#{65e8773d-8f56-11d0-a3b9-00a0c9223196}\global|USB Camera";
+        private const string DefaultCamera = @"\\?\usb#vid_1a5b&pid_0001&mi_00#6&1a5b0001&0&0000#{65e8773d-8f56-11d0-a3b9-00a0c9223196}\global|USB Camera";
         private readonly Guid category;
         private readonly string name;
         private readonly string devicePath;
