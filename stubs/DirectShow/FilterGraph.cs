@@ -9,7 +9,7 @@ using System.Windows.Forms;
 namespace DirectShowLib
 {
     /// <summary>One media sample: a frame in the sub type, size and duration of its stream.</summary>
-    public class Sample
+    internal class Sample
     {
         public Guid SubType;
         public byte[] Data;
@@ -55,7 +55,7 @@ namespace DirectShowLib
             return next;
         }
 
-        protected void Deliver(Sample sample)
+        internal void Deliver(Sample sample)
         {
             foreach (Filter f in Outputs.ToArray())
             {
