@@ -26,6 +26,6 @@ namespace DirectShowExtensions
         /// <param name="pprop">AllocatorProperties: final allocator properties. </param>
         /// <returns>If successful, returns S_OK; otherwise, returns an HRESULT error code.</returns>
         [MethodImpl(MethodImplOptions.PreserveSig)]
-        int GetAllocatorProperties(out AllocatorProperties pprop);
+        int GetAllocatorProperties([Out] AllocatorProperties pprop);
     }
 }

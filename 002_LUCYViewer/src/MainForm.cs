@@ -535,6 +535,8 @@ namespace LUCY_Viewer
     /// </summary>
     public void MainForm_KeyPress(object sender, KeyPressEventArgs e)
     {
+      // Without a camera the keys have nothing to move, as the disabled buttons and menus show.
+      if (cam == null) { return; }
       switch (e.KeyChar)
       {
         case '+':
@@ -623,7 +625,15 @@ namespace LUCY_Viewer
         // Repaints the video into the image control, because the video window is not drawn by the
         // form.
         case 0x000F: //WM_PAINT
-          if (cam != null && cam.windowlctl != null) { cam.windowlctl.RepaintVideo(IntPtr.Zero, image.Handle); }
+          if (cam != null && cam.windowlctl != null)
+          {
+            using (Graphics g = image.CreateGraphics())
+            {
+              IntPtr hdc = g.GetHdc();
+              cam.windowlctl.RepaintVideo(image.Handle, hdc);
+              g.ReleaseHdc(hdc);
+            }
+          }
           break;
         // 0x8001 is the message on which the camera reports graph events. Removal of the camera is
         // reported as an exception and leads to a fresh device search.
@@ -885,9 +895,9 @@ namespace LUCY_Viewer
         Settings.Default.SaveImageCount++;
         Cursor.Current = Cursors.WaitCursor;
         string filename = saveFileDialog.FileName;
-        // The file type comes from the last three characters. Only "jpg" and "bmp" lead to a
-        // write.
-        string fileext = filename.Substring(filename.Length - 3, 3);
+        // The file type comes from the last three characters, in any case. Only "jpg" and "bmp"
+        // lead to a write.
+        string fileext = filename.Substring(filename.Length - 3, 3).ToLower();
         switch (fileext)
         {
           case "jpg": bm.Save(filename, ImageFormat.Jpeg); break;
@@ -895,6 +905,7 @@ namespace LUCY_Viewer
         }
         Cursor.Current = Cursors.Default;
       }
+      bm.Dispose();
     }
 
     private void menuItemRecord_Click(object sender, EventArgs e)
@@ -943,15 +954,17 @@ namespace LUCY_Viewer
     private void menuItemPrint_Click(object sender, EventArgs e)
     {
       PicturePrintDialog popd = null;
+      Bitmap bm = cam.Cap();
       try
       {
-        popd = new PicturePrintDialog(cam.Cap());
+        popd = new PicturePrintDialog(bm);
         popd.ShowDialog();
       }
       catch (PicturePrintDialog.NoPrinterFoundException error)
       {
         MessageBox.Show(this, error.Message, new System.Resources.ResourceManager(typeof(MainForm)).GetString("WarningText", Thread.CurrentThread.CurrentUICulture), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
       }
+      bm.Dispose();
     }
 
     private void menuItemExit_Click(object sender, EventArgs e)
@@ -1162,9 +1175,9 @@ namespace LUCY_Viewer
             mi = new ToolStripMenuItem(s.Width + " x " + s.Height);
             foreach (long avg_time_per_frame in ((long[])field[0]))
             {
-              // The division is done on integers before the cast, so the rate is truncated:
-              // 10,000,000 / 333,333 = 30, shown as "30.0  fps".
-              float fps = (float)(10000000L / avg_time_per_frame);
+              // The division keeps the fraction, so 1,333,333 is shown as "7.5  fps" and
+              // 10,000,000 / 333,333 as "30.0  fps".
+              float fps = 10000000.0f / avg_time_per_frame;
 
                 ToolStripMenuItem mi2 = new ToolStripMenuItem(string.Format("{0:F1}", fps) + "  fps", null, framerate_Click);
               if ((s.Width == cam.CurrWidth) && (s.Height == cam.CurrHeight) && (avg_time_per_frame == cam.CurrAvgTimePerFrame))

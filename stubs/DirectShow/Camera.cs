@@ -386,9 +386,12 @@ namespace DirectShowLib
             return 0;
         }
 
-        public int GetAllocatorProperties(out AllocatorProperties pprop)
+        public int GetAllocatorProperties(AllocatorProperties pprop)
         {
-            pprop = allocator;
+            pprop.cBuffers = allocator.cBuffers;
+            pprop.cbBuffer = allocator.cbBuffer;
+            pprop.cbAlign = allocator.cbAlign;
+            pprop.cbPrefix = allocator.cbPrefix;
             return 0;
         }
     }

@@ -29,6 +29,10 @@ namespace LUCY_Viewer.Tests
       Assert.Equal(new List<string> { Exceptions.NoCaptureDevicesException }, Ui.Dialogs(f.Show));
       Assert.Null(f.cam);
       AssertCameraControlsDisabled(f);
+      // The zoom and focus keys have no camera to move.
+      f.MainForm_KeyPress(null, new KeyPressEventArgs('+'));
+      f.MainForm_KeyPress(null, new KeyPressEventArgs('*'));
+      f.MainForm_KeyUp(null, new KeyEventArgs(Keys.None));
 
       // Only another vendor's camera; Camera > Switch camera searches again.
       Ui.Devices(@"\\?\usb#vid_046d&pid_0825&mi_00#1|Other camera");

@@ -28,8 +28,9 @@ namespace LUCY_Viewer.Tests
 
       Ui.Dialogs(() => Ui.Click(f, "menuItemSaveImage_Click"), Ui.SaveAs(Path.Combine(dir, "a.jpg"), 0));
       Ui.Dialogs(() => Ui.Click(f, "menuItemSaveImage_Click"), Ui.SaveAs(Path.Combine(dir, "b.bmp"), 1));
-      Assert.Equal(count + 2, Settings.Default.SaveImageCount);
-      foreach (string file in new string[] { "a.jpg", "b.bmp" })
+      Ui.Dialogs(() => Ui.Click(f, "menuItemSaveImage_Click"), Ui.SaveAs(Path.Combine(dir, "c.JPG"), 0));
+      Assert.Equal(count + 3, Settings.Default.SaveImageCount);
+      foreach (string file in new string[] { "a.jpg", "b.bmp", "c.JPG" })
       {
         using (Bitmap saved = new Bitmap(Path.Combine(dir, file)))
         {
@@ -42,8 +43,8 @@ namespace LUCY_Viewer.Tests
 
       // Cancel writes nothing and keeps the counter.
       Ui.Dialogs(() => Ui.Click(f, "menuItemSaveImage_Click"));
-      Assert.Equal(2, Directory.GetFiles(dir).Length);
-      Assert.Equal(count + 2, Settings.Default.SaveImageCount);
+      Assert.Equal(3, Directory.GetFiles(dir).Length);
+      Assert.Equal(count + 3, Settings.Default.SaveImageCount);
     }
 
     /// <summary>Where the dialog puts a 400 x 300 picture on a page with these margins.</summary>
