@@ -53,7 +53,7 @@ namespace DirectShowCamera
     private static readonly string[] MJPEGDecoderNames = { "MJPEG Decompressor", "Morgan MJPEG Decompressor",
       "PICVideo MJPEG Decompressor", "ffdshow Video Decoder", "MainConcept MJPEG Decoder" };
 
-    private const int WM_GRAPHNOTIFY = 0x8001;
+    public const int WM_GRAPHNOTIFY = 0x8001;
     // Run fails with ERROR_NO_SYSTEM_RESOURCES while another program holds the camera.
     private const int E_DEVICE_IN_USE = unchecked((int)0x800705AA);
     private const int NUM_BUFFERS = 3;

@@ -635,9 +635,9 @@ namespace LUCY_Viewer
             }
           }
           break;
-        // 0x8001 is the message on which the camera reports graph events. Removal of the camera is
-        // reported as an exception and leads to a fresh device search.
-        case 0x8001: //WM_GRAPHNOTIFY
+        // WM_GRAPHNOTIFY is the message on which the camera reports graph events. Removal of the
+        // camera is reported as an exception and leads to a fresh device search.
+        case DirectShowCam.WM_GRAPHNOTIFY:
           try
           {
             if (cam != null) { cam.HandleGraphEvent(); }
@@ -929,7 +929,6 @@ namespace LUCY_Viewer
           Settings.Default.SaveImageCount++;
           MessageBox.Show("Video is stored in MJPEG-format, large files\nmay result even with short recording time.", "Info Regarding File-Size", MessageBoxButtons.OK, MessageBoxIcon.Information);
           string filename = saveAviFileDialog.FileName;
-          string fileext = filename.Substring(filename.Length - 3, 3);
           if (cam != null) { cam.StartRecording(filename);}
           ToolBarRecord.ImageIndex = 2;
           timerRecord.Start();
@@ -1252,14 +1251,14 @@ namespace LUCY_Viewer
       // Menu texts are reloaded from resources. Separators fail the cast and are skipped by the
       // empty catch blocks.
       System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(MainForm));
-      foreach (ToolStripMenuItem tstripCamera in menuStrip1.Items)
+      foreach (ToolStripMenuItem tstripItem in menuStrip1.Items)
       {
-        resources.ApplyResources(tstripCamera, tstripCamera.Name);
-        for (int i = 0; i < tstripCamera.DropDownItems.Count; i++)
+        resources.ApplyResources(tstripItem, tstripItem.Name);
+        for (int i = 0; i < tstripItem.DropDownItems.Count; i++)
         {
           try
           {
-            ToolStripMenuItem menustripItem = (ToolStripMenuItem)tstripCamera.DropDownItems[i];
+            ToolStripMenuItem menustripItem = (ToolStripMenuItem)tstripItem.DropDownItems[i];
             resources.ApplyResources(menustripItem, menustripItem.Name);
             for (int ii = 0; ii < menustripItem.DropDownItems.Count; ii++)
             {

@@ -440,20 +440,20 @@ namespace LUCY_Viewer
 
         private void textBoxCustom_TextChanged(object sender, EventArgs e)
         {
-            string RegionSetting_New = this.textBoxCustom.Text;
+            string new_text = this.textBoxCustom.Text;
 
             // A lone "0" is cleared because a value may not start with zero.
-            if (RegionSetting_New == "0")
+            if (new_text == "0")
             {
                 this.textBoxCustom.Text = "";
                 this.textBoxCustom.SelectionStart = old_text.Length;
             }
-            else if (RegionSetting_New != "")
+            else if (new_text != "")
             {
                 // This accepts 1 to 100 with no leading zero.
                 Regex ex = new Regex(@"^([1-9]|[1-9]\d|100)$");
 
-                if (ex.Matches(RegionSetting_New).Count != 1)
+                if (ex.Matches(new_text).Count != 1)
                 {
                     // Invalid text goes back to the last valid value. An empty box is allowed and
                     // leaves old_text unchanged.
@@ -462,7 +462,7 @@ namespace LUCY_Viewer
                 }
                 else
                 {
-                    old_text = RegionSetting_New;
+                    old_text = new_text;
                 }
             }
         }
